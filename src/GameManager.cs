@@ -853,7 +853,7 @@ public class GameManager : MonoBehaviour
 
 	public void MainScene()
 	{
-		DataManager.instance.ChangeScene( SAVEEARTH_SCENE.MAIN );
+		DataManager.instance.ChangeScene( Defines.MAIN_SCENE );
 	}
 
     public int getUpgradeCount()

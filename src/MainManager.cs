@@ -270,7 +270,7 @@ public class MainManager : MonoBehaviour
             Social.ReportScore(GameManager.instance.m_Earth.PassDate(), "LEADERBOARD_ID_DAYS", success1=>{
                 if (success1)
                 {
-                    Social.ReportScore(GameManager.instance.m_Earth.m_MaximumMoney, "LEADERBOARD_ID_MONEY", success2 =>
+                    Social.ReportScore((long)GameManager.instance.m_Earth.m_MaximumMoney, "LEADERBOARD_ID_MONEY", success2 =>
                     {
                         if (success2)
                         {

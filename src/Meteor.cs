@@ -78,7 +78,7 @@ public class Meteor : Enemy
     //아껴쓰기 위해 오브젝트 풀링 적용
     public void ObjectDestroy()
     {
-        ServerManager.instance.AchieveDestroyMeteorite(GameManager.instance.m_Earth.m_MeteorDestroyCount);
+        ServerManager.instance.AchieveDestroyMeteorite((int)GameManager.instance.m_Earth.m_MeteorDestroyCount);
         GameManager.instance.isEvent(21, GameManager.instance.m_Earth.m_MeteorDestroyCount);
         CreateResearchIcon(1);
 

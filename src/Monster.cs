@@ -106,7 +106,7 @@ public class Monster : Enemy
 
     public void ObjectDestroy()
     {
-        ServerManager.instance.AchieveDestroyMonster(GameManager.instance.m_Earth.m_MonsterDestroyCount);
+        ServerManager.instance.AchieveDestroyMonster((int)GameManager.instance.m_Earth.m_MonsterDestroyCount);
         GameManager.instance.isEvent(24, GameManager.instance.m_Earth.m_MonsterDestroyCount);
         CreateResearchIcon(4);
 

@@ -59,7 +59,7 @@ public class Slime : Enemy
 
     public void ObjectDestroy()
     {
-        ServerManager.instance.AchieveDestroySlime(GameManager.instance.m_Earth.m_SlimeDestroyCount);
+        ServerManager.instance.AchieveDestroySlime((int)GameManager.instance.m_Earth.m_SlimeDestroyCount);
         GameManager.instance.isEvent(25, GameManager.instance.m_Earth.m_SlimeDestroyCount);
         CreateResearchIcon(2);
 

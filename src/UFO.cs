@@ -84,7 +84,7 @@ public class UFO : Enemy
             m_SpaceFighter.GetComponent<SpaceFighter>().m_Target = null;
             m_SpaceFighter = null;
         }
-        ServerManager.instance.AchieveDestroyUFO(GameManager.instance.m_Earth.m_UFODestroyCount);
+        ServerManager.instance.AchieveDestroyUFO((int)GameManager.instance.m_Earth.m_UFODestroyCount);
         GameManager.instance.isEvent(22, GameManager.instance.m_Earth.m_UFODestroyCount);
         CreateResearchIcon(2);
 

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class Desc : MonoBehaviour
+{
+    public UILabel m_Desc;
+    public UILabel m_Date;
+}
