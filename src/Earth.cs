@@ -321,7 +321,7 @@ public class Earth : MonoBehaviour {
 	{
 		for(int i = 0 ; i < DataManager.instance.m_ResearchList.Count ; i++)
 		{
-			if(DataManager.instance.m_ResearchList[i].Name.Equals(kind))
+			if(DataManager.instance.m_ResearchList[i].Research_Name.Equals(kind))
 			{
 				return DataManager.instance.m_ResearchList[i].Level;
 			}
