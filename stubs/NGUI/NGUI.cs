@@ -5,12 +5,32 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
+// A call a button makes: a target and method (copied with the object, as a prefab's are) or a
+// callback wired in code.
+[System.Serializable]
 public class EventDelegate
 {
 	public delegate void Callback();
+	public MonoBehaviour target;
+	public string methodName;
+	public object[] parameters;
 	Callback m_Callback;
+
 	public EventDelegate(Callback callback) { m_Callback = callback; }
-	public void Execute() { m_Callback(); }
+	public EventDelegate(MonoBehaviour target, string methodName, params object[] parameters)
+	{
+		this.target = target;
+		this.methodName = methodName;
+		this.parameters = parameters;
+	}
+
+	public void Execute()
+	{
+		if (m_Callback != null) { m_Callback(); return; }
+		System.Reflection.MethodInfo method = target.GetType().GetMethods(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic)
+			.First(m => m.Name == methodName && m.GetParameters().Length == parameters.Length);
+		method.Invoke(target, parameters);
+	}
 }
 
 public class UIWidget : MonoBehaviour

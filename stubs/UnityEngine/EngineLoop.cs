@@ -184,6 +184,14 @@ namespace UnityEngine
 				foreach (object item in list) copy.Add(CopyValue(item, map));
 				return copy;
 			}
+			// A [Serializable] class of the game's own is copied by value, as Unity serializes it.
+			if (value != null && !(value is Delegate) && value.GetType().Assembly == typeof(EngineLoop).Assembly && value.GetType().IsSerializable)
+			{
+				object copy = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(value.GetType());
+				foreach (FieldInfo f in value.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+					f.SetValue(copy, CopyValue(f.GetValue(value), map));
+				return copy;
+			}
 			return value;
 		}
 

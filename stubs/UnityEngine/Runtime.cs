@@ -109,7 +109,7 @@ namespace UnityEngine
 
 	public static class Time
 	{
-		public static float deltaTime { get { return 0.04f; } }
+		public static float deltaTime { get { return 1f / 60f; } }
 		public static float time { get; internal set; }
 		public static int frameCount { get; internal set; }
 	}
@@ -170,6 +170,7 @@ namespace UnityEngine
 	public class Animation : Behaviour
 	{
 		public List<AnimationClip> clips = new List<AnimationClip>();
+		public bool playAutomatically;
 		[NonSerialized] AnimationClip current;
 		[NonSerialized] float time;
 
@@ -185,6 +186,8 @@ namespace UnityEngine
 			return true;
 		}
 		public void Stop() { current = null; }
+
+		void OnEnable() { if (playAutomatically) Play(); }
 
 		void Update()
 		{
