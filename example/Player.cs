@@ -61,6 +61,7 @@ public static class Player
 			case "key":
 				Input.PressKey(KeyCode.Escape);
 				EngineLoop.Frame();
+				EngineLoop.Frame();
 				return string.Empty;
 			case "pause":
 			case "resume":

@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using System.Text.Encodings.Web;
 using System.Text.Json;
 
 namespace SimpleJSON
@@ -34,7 +35,7 @@ namespace SimpleJSON
 		string m_Value;
 		public JSONData(string value) { m_Value = value; }
 		public override string Value { get { return m_Value; } set { m_Value = value; } }
-		public override string ToString() { return JsonSerializer.Serialize(m_Value); }
+		public override string ToString() { return JsonSerializer.Serialize(m_Value, JSON.options); }
 	}
 
 	public class JSONArray : JSONNode
@@ -72,12 +73,14 @@ namespace SimpleJSON
 		public override void Add(JSONNode item) { m_Dict.Add(new KeyValuePair<string, JSONNode>(string.Empty, item)); }
 		public override string ToString()
 		{
-			return "{" + string.Join(",", m_Dict.Select(p => JsonSerializer.Serialize(p.Key) + ":" + p.Value.ToString())) + "}";
+			return "{" + string.Join(",", m_Dict.Select(p => JsonSerializer.Serialize(p.Key, JSON.options) + ":" + p.Value.ToString())) + "}";
 		}
 	}
 
 	public static class JSON
 	{
+		internal static readonly JsonSerializerOptions options = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
+
 		public static JSONNode Parse(string text)
 		{
 			using (JsonDocument doc = JsonDocument.Parse(text)) return Convert(doc.RootElement);

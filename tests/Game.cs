@@ -1,6 +1,8 @@
 // Drives the Player in-process, as a player would type its commands.
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -23,6 +25,7 @@ static class Game
 				foreach (string f in Directory.GetFiles(Player.AppFolder())) File.Delete(f);
 		}
 		OPManager.setClear();
+		((HashSet<string>)typeof(Store).GetField("paid", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
 		Player.Boot();
 		Run("wait 11");
 	}
@@ -40,9 +43,25 @@ static class Game
 		if (Application.loadedLevel == Defines.INTRO_SCENE) Run("click Intro");
 	}
 
-	public static string Label(string name)
+	public static string Label(string name, int index = 0)
 	{
-		return EngineLoop.Live<UILabel>().First(l => l.name == name).text;
+		return EngineLoop.Live<UILabel>().Where(l => l.name == name).ElementAt(index).text;
+	}
+
+	// The position, among the open upgrade screen's slots, of the slot for this upgrade.
+	public static int SlotIndex(string upgrade)
+	{
+		return EngineLoop.Live<Upgrade_Slot>().Select(s => s.m_UpgradeInfo.Upgrade_Name).ToList().IndexOf(upgrade);
+	}
+
+	// Buys one level of each upgrade, in order, through the upgrade screen, then closes it.
+	public static void Buy(params string[] upgrades)
+	{
+		Earth.m_Money += 1000;
+		Run("click UpgradeButton");
+		foreach (string upgrade in upgrades)
+			Run("click UpgradeSlot(Clone) " + SlotIndex(upgrade), "click UpgradeSlot(Clone) " + SlotIndex(upgrade));
+		Run("click UpgradeButton", "wait 0.5");
 	}
 
 	public static bool Active(string name)
@@ -56,4 +75,23 @@ static class Game
 	}
 
 	public static Earth Earth { get { return GameManager.instance.m_Earth; } }
+}
+
+static class Saves
+{
+	// The save database's file name, as DBManager names it after setLanguage.
+	public static string DatabaseName()
+	{
+		DBManager db = new DBManager();
+		db.setLanguage("English");
+		return (string)typeof(DBManager).GetField("DB_SAVEEARTH", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(db);
+	}
+
+	// A saved earth status at this date, under this alliance name.
+	public static void Write(int date, string alliance)
+	{
+		PlayerPrefs.SetString("ACT_EARTH_STATUS_TB", "{\"DATE\":\"" + date + "\",\"TEMPERATURE\":\"16\",\"MONEY\":\"30\",\"POPULATION\":\"5000000000\",\"RESEARCH_POINT\":\"0\",\"USED_RESEARCH_POINT\":\"0\",\"IS_HARD_MODE\":\"False\"}");
+		PlayerPrefs.SetString("ALLIANCE_NAME", alliance);
+		PlayerPrefs.Flush();
+	}
 }
