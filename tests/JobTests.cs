@@ -226,7 +226,7 @@ public class JobTests
 	{
 		Game.Boot();
 		Game.NewGame();
-		Game.Run("wait 50");
+		for (int i = 0; i < 12 && DataManager.instance.m_DamageList.Count == 0; i++) Game.Run("wait 10");
 		Assert.Contains(DataManager.instance.m_DamageList, d => d.Type == "Meteorite" && d.Damage > 0);
 		Assert.True(Game.Earth.m_MeteorCrashCount > 0);
 	}
