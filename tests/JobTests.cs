@@ -461,8 +461,8 @@ public class JobTests
 		meteor.transform.position = GameObject.Find("Moon").transform.position;
 		Game.Run("wait 0.1");
 		Assert.Equal(1, Game.Earth.m_DestroyMoonCount);
-		Game.Run("wait 5");
-		Assert.False(meteor.activeSelf);
+		Assert.True(meteor.GetComponent<Meteor>().isDestroy);
+		Assert.DoesNotContain(meteor, GameManager.instance.m_EnemyList);
 	}
 
 	[Fact]
