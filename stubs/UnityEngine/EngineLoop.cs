@@ -55,7 +55,7 @@ namespace UnityEngine
 				object result = m.Invoke(c, m.GetParameters().Length == 0 ? null : new object[] { value });
 				if (result is IEnumerator && c is MonoBehaviour) StartCoroutine((MonoBehaviour)c, (IEnumerator)result, name);
 			}
-			catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
+			catch (Exception e) { Debug.LogException(e is TargetInvocationException ? e.InnerException : e); }
 			return true;
 		}
 
