@@ -10,7 +10,6 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool enabled = true;
-		public bool isTrigger = true;
 		public Vector3 center;
 
 		internal Vector3 worldCenter { get { return transform.TransformPoint(center); } }

@@ -81,7 +81,6 @@ namespace UnityEngine
 		{
 			JsonElement v; return Prefs.TryGetValue(key, out v) && v.ValueKind == JsonValueKind.Number ? (float)v.GetDouble() : 0f;
 		}
-		public static void DeleteAll() { prefs = new Dictionary<string, JsonElement>(); dirty = true; Flush(); }
 	}
 
 	public class WWW
@@ -151,7 +150,6 @@ namespace UnityEngine
 		}
 		internal static void Clear() { assets.Clear(); }
 		public static Object Load(string path) { Object o; return assets.TryGetValue(path, out o) ? o : null; }
-		public static T Load<T>(string path) where T : Object { return Load(path) as T; }
 	}
 
 	public class AnimationEvent
