@@ -383,7 +383,6 @@ public static class Scenes
 		Obj("Cloud", root, typeof(MeshRenderer), typeof(Cloud));
 		gm.m_MeteorRotation = Obj("MeteorRotation", root).transform;
 		gm.m_MeteorPosition = Obj("MeteorPosition", gm.m_MeteorRotation).At(0, 0, 8);
-		gm.m_ObjectPool = Obj("ObjectPool", null).transform;
 
 		Transform tool = Obj("CameraTool", null).transform;
 		GameObject cameraObject = Obj("MainCamera", tool, typeof(Camera));
@@ -424,13 +423,11 @@ public static class Scenes
 		gm.m_BlinkObject = Obj("Blink", ui, typeof(UI2DSprite)).Off();
 		gm.m_lbExplosionCount = Label("ExplosionCount", ui);
 		Button("Explosion", ui, On(gm, "setAllEnemyDestroy", false));
-		gm.m_lbSpeedTrigger = Label("SpeedTrigger", ui);
 
 		// research, upgrade and status popups
 		GameObject researchObject = Obj("ResearchUI", ui).Off();
 		Research_UI research = researchObject.AddComponent<Research_UI>();
 		research.m_Grid = Obj("ResearchGrid", researchObject.transform).transform;
-		research.m_Select = Obj("ResearchSlotSelect", researchObject.transform);
 		research.m_Research_Need = Label("ResearchNeed", researchObject.transform, "RESEARCHNEED");
 		research.m_Desc = Label("ResearchDesc", researchObject.transform);
 		research.m_Cost = Label("ResearchCost", researchObject.transform);
@@ -440,7 +437,6 @@ public static class Scenes
 		GameObject upgradeObject = Obj("UpgradeUI", ui).Off();
 		Upgrade_UI upgrade = upgradeObject.AddComponent<Upgrade_UI>();
 		upgrade.m_Grid = Obj("UpgradeGrid", upgradeObject.transform).transform;
-		upgrade.m_Select = Obj("UpgradeSlotSelect", upgradeObject.transform);
 		upgrade.m_Upgrade_Need = Label("UpgradeNeed", upgradeObject.transform, "UPGRADENEED");
 		upgrade.m_Desc = Label("UpgradeDesc", upgradeObject.transform);
 		upgrade.m_Cost = Label("UpgradeCost", upgradeObject.transform);
