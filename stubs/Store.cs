@@ -7,11 +7,10 @@ using UnityEngine;
 public static class Store
 {
 	static HashSet<string> paid = new HashSet<string>();
-	public static bool connected { get; private set; }
 
 	internal static void MarkPaid(string sku) { paid.Add(sku); }
 
-	public static void Connect() { connected = true; }
+	public static void Connect() { Debug.Log("store: connected"); }
 
 	public static bool IsOwned(string sku) { return paid.Contains(sku); }
 

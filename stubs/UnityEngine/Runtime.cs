@@ -217,9 +217,8 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component
 	{
-		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
+		public void Play() { }
+		public void Stop() { }
 	}
 	public class ParticleEmitter : Component
 	{
@@ -238,8 +237,7 @@ namespace UnityEngine
 
 	public static class Handheld
 	{
-		public static int vibrations { get; private set; }
-		public static void Vibrate() { vibrations++; }
+		public static void Vibrate() { Debug.Log("vibrate"); }
 	}
 }
 
