@@ -39,7 +39,7 @@ public class AlienBattleShip : Enemy
 		if ( GameManager.instance.m_isPause )
             return;
             
-		if( m_NowHp <= 0 )
+		if( m_NowHp <= 0 && !m_isDestroy )
        	{
 			ObjectDestroy();
        	    m_NowHp = 0.1f;

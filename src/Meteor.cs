@@ -50,7 +50,7 @@ public class Meteor : Enemy
             return;
 
         //데미지 입다 죽을경우
-        if (m_NowHp <= 0.0f)
+        if (m_NowHp <= 0.0f && !m_isDestroy)
         {
             ObjectDestroy();
             GameManager.instance.m_Touchs[0].gameObject.SetActive(false);

@@ -28,6 +28,7 @@ public class Missile : MonoBehaviour
 
 		m_Speed = 0.6f;
 		m_isFirstMove = false;
+		m_FirstMoveTime = 0f;
 		m_Model.SetActive( true );
 		m_isCrash = false;
 	}
@@ -95,7 +96,7 @@ public class Missile : MonoBehaviour
 			}
 		}
 
-		if( m_Speed > 0 || m_Speed < 0.9f )
+		if( m_Speed > 0 && m_Speed < 0.9f )
 			m_Speed += 0.01f;
 
 		float veloc = m_Speed * Time.deltaTime;

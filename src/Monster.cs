@@ -25,6 +25,7 @@ public class Monster : Enemy
         m_isDestroy = false;
         m_AttackTime = 0.0f;
         m_isRobot = false;
+        m_isResearch = false;
         m_isTargetObject = false;
 
         Vector3 rotation = new Vector3(Random.Range(0.0f, 360.0f), m_RotationY, 0.0f);
@@ -41,7 +42,7 @@ public class Monster : Enemy
             return;
 
         //데미지를 입었을 경우
-        if (m_NowHp <= 0.0f)
+        if (m_NowHp <= 0.0f && !m_isDestroy)
         {
             ObjectDestroy();
             m_NowHp = 0.1f;

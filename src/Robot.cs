@@ -35,7 +35,10 @@ public class Robot : MonoBehaviour
             return;
 
 		 if( m_Target == null || m_Target.GetComponent<Enemy>().isDestroy )
+		 {
             StartCoroutine( DestroyObject() );
+            return;
+		 }
 
         if( !m_isAttack )
         {

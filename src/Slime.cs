@@ -33,7 +33,7 @@ public class Slime : Enemy
         m_Model.LookAt(GameManager.instance.m_MainCamera);
 
         //데미지를 입었을 경우
-        if (m_NowHp <= 0.0f)
+        if (m_NowHp <= 0.0f && !m_isDestroy)
         {
             ObjectDestroy();
             GameManager.instance.m_Touchs[0].gameObject.SetActive(false);

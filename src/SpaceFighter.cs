@@ -49,6 +49,7 @@ public class SpaceFighter : MonoBehaviour
 		if( m_Target == null || m_Target.parent.GetComponent<Enemy>().isDestroy )
 		{
 			StartCoroutine( DestroyObject() );
+			return;
 		}
 		else
 		if( !m_isAttack )
@@ -127,7 +128,7 @@ public class SpaceFighter : MonoBehaviour
 			}
 		}
 
-		if( m_Speed > 0 || m_Speed < 0.9f )
+		if( m_Speed > 0 && m_Speed < 0.9f )
 			m_Speed += 0.01f * GameManager.instance.m_SpeedTrigger;
 
 		float veloc = m_Speed * Time.deltaTime;

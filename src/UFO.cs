@@ -33,7 +33,7 @@ public class UFO : Enemy
         if (GameManager.instance.m_isPause)
             return;
 
-        if (m_NowHp <= 0.0f)
+        if (m_NowHp <= 0.0f && !m_isDestroy)
         {
             ObjectDestroy();
             m_NowHp = 0.1f;

@@ -17,6 +17,11 @@ public class UFOLaser : MonoBehaviour
         Vector3 temp = transform.localScale;
         temp.z = 0.0f;
         transform.localScale = temp;
+
+        temp = transform.GetChild(0).localScale;
+        temp.x = 0.15f;
+        temp.z = 0.15f;
+        transform.GetChild(0).localScale = temp;
     }
 
     void Update()

@@ -118,6 +118,55 @@ public class RuleTests
 		Assert.Equal(0f, earth.m_MoneyPercent);
 	}
 
+	static void Hit(Enemy enemy, float damage)
+	{
+		if (enemy is Meteor) ((Meteor)enemy).Attacked(damage);
+		if (enemy is UFO) ((UFO)enemy).Attacked(damage);
+		if (enemy is AlienBattleShip) ((AlienBattleShip)enemy).Attacked(damage);
+		if (enemy is Monster) ((Monster)enemy).Attacked(damage);
+		if (enemy is Slime) ((Slime)enemy).Attacked(damage, true);
+	}
+
+	[Fact]
+	public void An_enemy_shot_down_dies_once_and_drops_one_icon_each_time_it_comes_back()
+	{
+		Game.Boot();
+		Game.NewGame();
+		Game.Earth.m_Date = 737806 + 600;
+		GameManager.instance.NewMeteor();
+		GameManager.instance.NewEnemy<UFO>("UFO");
+		GameManager.instance.NewEnemy<AlienBattleShip>("AlienBattleShip");
+		GameManager.instance.NewEnemy<Monster>("Monster");
+		GameManager.instance.NewSlime();
+		Enemy[] enemies = GameManager.instance.m_EnemyList.Select(e => e.GetComponent<Enemy>()).ToArray();
+		foreach (Enemy enemy in enemies) Hit(enemy, 1000);
+		Game.Run("wait 0.1");
+		foreach (Enemy enemy in enemies) Hit(enemy, 1);
+		Earth earth = Game.Earth;
+		Assert.Equal(new[] { 1f, 1f, 1f, 1f, 1f }, new[] { earth.m_MeteorDestroyCount, earth.m_UFODestroyCount, earth.m_BattleShipDestroyCount, earth.m_MonsterDestroyCount, earth.m_SlimeDestroyCount });
+		Assert.Equal(5, Game.Count("ResearchIcon(Clone)"));
+		Game.Run("wait 1");
+		GameManager.instance.NewEnemy<Monster>("Monster");
+		Hit(GameManager.instance.m_EnemyList.Last().GetComponent<Monster>(), 1000);
+		Assert.Equal(6, Game.Count("ResearchIcon(Clone)"));
+	}
+
+	[Fact]
+	public void A_missile_that_crashed_into_a_living_enemy_stays_where_it_hit()
+	{
+		Game.Boot();
+		Game.NewGame();
+		GameManager.instance.NewMeteor();
+		Meteor meteor = GameManager.instance.m_EnemyList.Last().GetComponent<Meteor>();
+		meteor.setHP(100);
+		Game.Run("tap Meteor");
+		for (int i = 0; i < 100 && meteor.getHP() == 100; i++) Game.Run("wait 0.1");
+		Transform missile = EngineLoop.Live<Missile>().Single().transform;
+		Vector3 crash = missile.position;
+		Game.Run("wait 1");
+		Assert.Equal(crash, missile.position);
+	}
+
 	[Fact]
 	public void A_missile_needs_money()
 	{
