@@ -234,13 +234,13 @@ public class ServerManager : MonoBehaviour, OnStateLoadedListener {
 		switch(count)
 		{
 			case 300:	
-				key="ACHIEVEMENT_ID_DESTROY_METEORITE_300";
+				key="ACHIEVEMENT_ID_DESTROY_SLIME_300";
 				break;
 			case 1000:
-				key="ACHIEVEMENT_ID_DESTROY_METEORITE_1000";
+				key="ACHIEVEMENT_ID_DESTROY_SLIME_1000";
 				break;
 			case 2000:
-				key="ACHIEVEMENT_ID_DESTROY_METEORITE_2000";
+				key="ACHIEVEMENT_ID_DESTROY_SLIME_2000";
 				break;
 		}	
 		AchieveUpdate(key);

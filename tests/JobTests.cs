@@ -477,6 +477,13 @@ public class JobTests
 		PlayGamesPlatform.Instance.achievements.Remove("ACHIEVEMENT_ID_PEACE_100");
 		ServerManager.instance.AchievePeace(100);
 		Assert.False(PlayGamesPlatform.Instance.achievements.ContainsKey("ACHIEVEMENT_ID_PEACE_100"));
+		PlayGamesPlatform.Instance.achievements.Remove("ACHIEVEMENT_ID_DESTROY_METEORITE_300");
+		Game.Earth.m_SlimeDestroyCount = 299;
+		Game.Earth.m_Date = 737806 + 300;
+		GameManager.instance.NewSlime();
+		GameManager.instance.m_EnemyList.Last().GetComponent<Slime>().Attacked(1000, true);
+		Assert.True(PlayGamesPlatform.Instance.achievements.ContainsKey("ACHIEVEMENT_ID_DESTROY_SLIME_300"));
+		Assert.False(PlayGamesPlatform.Instance.achievements.ContainsKey("ACHIEVEMENT_ID_DESTROY_METEORITE_300"));
 	}
 
 	[Fact]
