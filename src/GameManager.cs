@@ -823,19 +823,19 @@ public class GameManager : MonoBehaviour
                                 }
                                 else
                                 {
-                                    GameOver();
+                                    m_ResultPage.gameObject.SetActive(true);
                                 }
                             });
                         }
                         else
                         {
-                            GameOver();
+                            m_ResultPage.gameObject.SetActive(true);
                         }
                     });
                 }
                 else
                 {
-                    GameOver();
+                    m_ResultPage.gameObject.SetActive(true);
                 }
             });
         }

@@ -5,6 +5,7 @@ using System.IO;
 using System.Reflection;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.SocialPlatforms;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -93,5 +94,21 @@ static class Saves
 		PlayerPrefs.SetString("ACT_EARTH_STATUS_TB", "{\"DATE\":\"" + date + "\",\"TEMPERATURE\":\"16\",\"MONEY\":\"30\",\"POPULATION\":\"5000000000\",\"RESEARCH_POINT\":\"0\",\"USED_RESEARCH_POINT\":\"0\",\"IS_HARD_MODE\":\"False\"}");
 		PlayerPrefs.SetString("ALLIANCE_NAME", alliance);
 		PlayerPrefs.Flush();
+	}
+}
+
+// The play services without a network: every report fails. It gives up after a few, so a retry loop ends.
+class Offline : ISocialPlatform, ILocalUser
+{
+	public int reports;
+	public string userName { get { return "player"; } }
+	public bool authenticated { get { return true; } }
+	public ILocalUser localUser { get { return this; } }
+	public void Authenticate(Action<bool> callback) { callback(false); }
+	public void ReportProgress(string achievement, double progress, Action<bool> callback) { callback(false); }
+	public void ReportScore(long score, string board, Action<bool> callback)
+	{
+		if (++reports > 5) throw new InvalidOperationException("the report is retried without end");
+		callback(false);
 	}
 }

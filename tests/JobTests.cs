@@ -422,6 +422,19 @@ public class JobTests
 		Assert.Equal(Game.Earth.PassDate(), PlayGamesPlatform.Instance.scores["LEADERBOARD_ID_SURVIVAL"]);
 		Game.Run("click ResultMain");
 		Assert.Equal(Defines.MAIN_SCENE, Application.loadedLevel);
+		// Offline, the failed report still leads to the result page, without a retry.
+		Game.NewGame();
+		Game.Run("wait 6");
+		Offline offline = new Offline();
+		Social.Active = offline;
+		try
+		{
+			Game.Earth.m_Population = 0;
+			Game.Run("wait 1");
+		}
+		finally { Social.Active = PlayGamesPlatform.Instance; }
+		Assert.True(Game.Active("ResultPage"));
+		Assert.Equal(1, offline.reports);
 	}
 
 	[Fact]
