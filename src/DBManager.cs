@@ -262,7 +262,7 @@ public class DBManager : MonoBehaviour
 	
 	/// <summary>
 	/// Creates the damage table with DATE and DAMAGE as INT and TYPE as TEXT, but only when the
-	/// save exists and the table does not. It returns early once the table is found.
+	/// save exists and the table does not. It closes and returns early once the table is found.
 	/// </summary>
 	public void isExistDamageTable()
 	{
@@ -274,6 +274,7 @@ public class DBManager : MonoBehaviour
 			
 			if(db.isExistTable(ACT_DAMAGE_TB))
 			{
+				db.CloseDB();
 				return;
 			}
             
@@ -289,6 +290,7 @@ public class DBManager : MonoBehaviour
             types[2] = "TEXT";
             
             db.CreateTable(ACT_DAMAGE_TB, columns, types);
+			db.CloseDB();
 		}
 	}
 	
@@ -693,9 +695,7 @@ public class DBManager : MonoBehaviour
 		if(db.IsExistDB(DB_SAVEEARTH))
 		{
 			db.OpenDB(DB_SAVEEARTH);
-			// The table counted here is the graph table; the table deleted below is the
-			// last-target table.
-			int count = db.SingleSelect(ACT_EARTH_GRAPH_TB, "*").Count;
+			int count = db.SingleSelect(ACT_LAST_TARGET_TB, "*").Count;
 			db.CloseDB();
 			
 			if(count > 0)

@@ -257,6 +257,7 @@ public class dbAccess : MonoBehaviour {
         catch (Exception ex)
         {
             Debug.Log(ex);
+            RollbackTran();
             return 0;
         }
         return 1;
@@ -294,6 +295,7 @@ public class dbAccess : MonoBehaviour {
         catch (Exception ex)
         {
             Debug.Log(ex);
+            RollbackTran();
             return 0;
         }
         return 1;
@@ -324,6 +326,7 @@ public class dbAccess : MonoBehaviour {
         catch (Exception ex)
         {
             Debug.Log("Unity Mono " + ex);
+            RollbackTran();
             return 0;
         }
 
@@ -476,7 +479,8 @@ public class dbAccess : MonoBehaviour {
     // DELETE FROM table_name : 테이블의 레코드를 모두 삭제
     public void DeleteTable(string tableName)
     {
-        // Removes every row but keeps the table. Errors are only logged.
+        // Removes every row but keeps the table. Errors are only logged, and the transaction is
+        // rolled back.
         string query = "DELETE FROM " + tableName;
         try
         {
@@ -489,6 +493,7 @@ public class dbAccess : MonoBehaviour {
         catch (Exception ex)
         {
             Debug.Log(ex);
+            RollbackTran();
         }
     }
 
@@ -513,6 +518,7 @@ public class dbAccess : MonoBehaviour {
         catch (Exception ex)
         {
             Debug.Log(ex);
+            RollbackTran();
         }
     }
 
@@ -534,6 +540,7 @@ public class dbAccess : MonoBehaviour {
         catch (Exception ex)
         {
             Debug.Log(ex);
+            RollbackTran();
         }
     }
 
@@ -560,6 +567,7 @@ public class dbAccess : MonoBehaviour {
         catch (Exception ex)
         {
             Debug.Log(ex);
+            RollbackTran();
             return 0;
         }
         // Returns 1 whenever the statement runs, even if no row matched. Returns 0 only after a
@@ -592,6 +600,7 @@ public class dbAccess : MonoBehaviour {
         catch (Exception ex)
         {
             Debug.Log(tableName + " " + ex);
+            RollbackTran();
             return false;
         }
         return true;
@@ -638,6 +647,26 @@ public class dbAccess : MonoBehaviour {
         using (SqliteCommand cmd = new SqliteCommand("Commit", (SqliteConnection)dbcon))
         {
             cmd.ExecuteNonQuery();
+        }
+    }
+
+    /// <summary>
+    /// Undoes the transaction BeginTran started when a statement in it fails, so the next BeginTran
+    /// on this connection can start. SQLite may already have rolled it back; that error is only
+    /// logged.
+    /// </summary>
+    private void RollbackTran()
+    {
+        try
+        {
+            using (SqliteCommand cmd = new SqliteCommand("Rollback", (SqliteConnection)dbcon))
+            {
+                cmd.ExecuteNonQuery();
+            }
+        }
+        catch (Exception ex)
+        {
+            Debug.Log(ex);
         }
     }
 
@@ -706,9 +735,9 @@ public class dbAccess : MonoBehaviour {
 
         Debug.Log("Unity CheckFile Path : " + DB_Path + " byte : " + dataSize);
 
-        // ReadByte returns the first byte, or -1 for an empty file. So only a file whose first
-        // byte is zero gives false, and an empty file gives true.
-        if (dataSize == 0) return false;
+        // ReadByte returns the first byte, or -1 for an empty file. An empty file, or one whose
+        // first byte is zero, gives false.
+        if (dataSize <= 0) return false;
 
         return true;
     }
@@ -740,13 +769,12 @@ public class dbAccess : MonoBehaviour {
             {
                 File.Delete(dbPath);
             }
-            // The persistent file is deleted before the write. Its bytes are already held in
-            // loadDB.
+            File.WriteAllBytes(dbPath, loadDB.bytes);
+            // The persistent file is deleted only after the write, so a failed write keeps it.
             if (File.Exists(m_dbPath))
             {
                 File.Delete(m_dbPath);
             }
-            File.WriteAllBytes(dbPath, loadDB.bytes);
 
         }
         catch (Exception ex)

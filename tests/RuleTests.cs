@@ -230,21 +230,33 @@ public class RuleTests
 			db.UpdateTable_EarthGraphData(new[] { day.ToString(), "1", "2", "3", "4", "5", "6", "7", "8", "9", "10", "11" });
 		ArrayList graph = db.getGraphData(3);
 		Assert.Equal(new[] { "737808", "737809", "737810" }, graph.Cast<string[]>().Select(r => r[0]));
+		db.isExistDamageTable();
+		db.UpdateTable_Damage(new[] { "737902", "700", "'UFO'" });
+		Assert.Equal(3, db.getDamageList().Count);
+		dbAccess access = DataManager.instance.GetComponent<dbAccess>();
+		access.OpenDB(Saves.DatabaseName());
+		Assert.Equal(0, access.InsertInto("ACT_DAMAGE_TB", new[] { "737903" }));
+		Assert.Equal(1, access.InsertInto("ACT_DAMAGE_TB", new[] { "737903", "800", "'UFO'" }));
+		access.CloseDB();
+		Assert.Equal(4, db.getDamageList().Count);
 		db.DeleteDB();
 		Assert.False(db.isExistDB());
 	}
 
 	[Fact]
-	public void A_save_file_that_starts_with_a_zero_byte_is_replaced_by_the_original()
+	public void A_save_file_that_is_empty_or_starts_with_a_zero_byte_is_replaced_by_the_original()
 	{
 		Game.Boot();
 		DBManager db = DataManager.instance.GetComponent<DBManager>();
 		string save = Path.Combine(Player.AppFolder(), Saves.DatabaseName());
-		File.WriteAllBytes(save, new byte[16]);
-		Assert.False(db.isExistDB());
-		db.Open();
-		Assert.True(db.isExistDB());
-		Assert.Equal("737806", db.getEarthState()[0]);
+		foreach (byte[] bytes in new[] { new byte[16], new byte[0] })
+		{
+			File.WriteAllBytes(save, bytes);
+			Assert.False(db.isExistDB());
+			db.Open();
+			Assert.True(db.isExistDB());
+			Assert.Equal("737806", db.getEarthState()[0]);
+		}
 	}
 
 	[Fact]
