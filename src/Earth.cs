@@ -153,6 +153,7 @@ public class Earth : MonoBehaviour {
 		m_MaximumPopulation = long.Parse(PlayerPrefs.GetString("Maximum_Population"));
 		m_MaximumMoney = PlayerPrefs.GetFloat("Maximum_Money");
 		m_AddPopulation = long.Parse(PlayerPrefs.GetString("Add_Population"));
+		m_TotalDeath = long.Parse(PlayerPrefs.GetString("Total_Death"));
 		m_UseMoney = PlayerPrefs.GetFloat("Use_Money");
 		
 		m_DestroyMoonCount = PlayerPrefs.GetInt("Destroy_Moon");

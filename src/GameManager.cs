@@ -188,10 +188,10 @@ public class GameManager : MonoBehaviour
 				GameObject enemy = OPManager.getGameObject(lastTarget.KIND);
                 enemy.transform.parent = m_Root;
 
-                if (lastTarget.KIND.Equals("Meteor"))
+                if (lastTarget.KIND.Equals("Meteor") || lastTarget.KIND.Equals("Slime"))
                 {
                     enemy.transform.localPosition = lastTarget.POSITION;
-                    enemy.GetComponent<Meteor>().setTarget(m_Earth.gameObject);
+                    enemy.SendMessage("setTarget", m_Earth.gameObject);
                     enemy.transform.localScale = Vector3.one;
                 }
                 else if (lastTarget.KIND.Equals(MONSTER))
@@ -657,7 +657,7 @@ public class GameManager : MonoBehaviour
         yield return new WaitForSeconds(dt);
 
         m_Save.SetActive(false);
-        Pause(false);
+        Pause(m_isPopup);
 
         if (dt == 0f)
         {

@@ -394,18 +394,33 @@ public class JobTests
 		Game.Boot();
 		Game.NewGame();
 		Game.Run("wait 40");
+		Game.Earth.m_Date = 737806 + 300;
+		Game.Earth.CrashMeteor();
+		GameManager.instance.NewSlime();
+		Vector3 slimeAt = GameManager.instance.m_EnemyList.Last().transform.localPosition;
 		GameManager.instance.SaveLastEnemy();
 		Game.Run("pause");
 		int date = Game.Earth.m_Date;
+		long deaths = Game.Earth.totalDeath;
 		int damages = DataManager.instance.m_DamageList.Count;
 		int enemies = DataManager.instance.m_LastTargetList.Count;
-		Assert.True(enemies > 0);
 		Game.Boot(keepSave: true);
 		Game.Run("click LoadGame");
 		Assert.Equal(date, Game.Earth.m_Date);
+		Assert.Equal(deaths, Game.Earth.totalDeath);
 		Assert.Equal(damages, DataManager.instance.m_DamageList.Count);
 		Assert.Equal(enemies, GameManager.instance.m_EnemyList.Count);
 		Assert.True(DataManager.instance.m_EventList[13].event_playdate > 0);
+		Transform slime = GameManager.instance.m_EnemyList.Single(e => e.name == "Slime(Clone)").transform;
+		Assert.True(Vector3.Distance(slimeAt, slime.localPosition) < 0.01f);
+		float far = Vector3.Distance(slime.position, Game.Earth.transform.position);
+		Game.Run("wait 1");
+		Assert.True(Vector3.Distance(slime.position, Game.Earth.transform.position) < far);
+		// A save that ends while a popup is open leaves the game paused behind it.
+		Game.Run("click ResearchButton");
+		GameManager.instance.SaveGame();
+		Game.Run("wait 0.5");
+		Assert.True(GameManager.instance.m_isPause);
 	}
 
 	[Fact]
