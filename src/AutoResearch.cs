@@ -69,7 +69,7 @@ public class AutoResearch : MonoBehaviour
     {
         if ( other.tag.Equals( "ResearchIcon" ) )
         {
-            GameManager.instance.getResearchPoint( GameManager.instance.m_ResearchList[0].m_Value );
+            GameManager.instance.getResearchPoint( other.GetComponent<ResearchIcon>().m_Value );
 
             other.transform.SendMessage( "OnClick" );
             GameManager.instance.m_Touchs[1].gameObject.SetActive( false );

@@ -377,14 +377,20 @@ public class JobTests
 		Store.MarkPaid(Defines.IAB_AUTO_RESEARCH);
 		Game.Run("click AutoButton", "click IABBuy");
 		Assert.True(Game.Active("AutoResearch"));
-		GameObject icon = OPManager.getGameObject<ResearchIcon>();
-		icon.transform.parent = GameManager.instance.m_Root;
-		icon.transform.position = new Vector3(1.5f, 0, 0);
-		icon.GetComponent<ResearchIcon>().setValue(4);
-		GameManager.instance.m_ResearchList.Add(icon.GetComponent<ResearchIcon>());
+		// The far icon is first in the list; the collector takes the near one first.
+		foreach (var (x, value) in new[] { (2.8f, 1), (1.5f, 4) })
+		{
+			GameObject icon = OPManager.getGameObject<ResearchIcon>();
+			icon.transform.parent = GameManager.instance.m_Root;
+			icon.transform.position = new Vector3(x, 0, 0);
+			icon.GetComponent<ResearchIcon>().setValue(value);
+			GameManager.instance.m_ResearchList.Add(icon.GetComponent<ResearchIcon>());
+		}
 		int points = Game.Earth.m_ResearchPoint;
-		Game.Run("wait 5");
+		for (int i = 0; i < 100 && GameManager.instance.m_ResearchList.Count == 2; i++) Game.Run("wait 0.1");
 		Assert.Equal(points + 4, Game.Earth.m_ResearchPoint);
+		Game.Run("wait 5");
+		Assert.Equal(points + 5, Game.Earth.m_ResearchPoint);
 		Assert.Empty(GameManager.instance.m_ResearchList);
 	}
 
