@@ -365,9 +365,9 @@ public class DataManager : MonoBehaviour
 		public float getDate(float date){
 			float year = date/365f;
 			int leap = (int)(year/4);
-			year -= leap/365;
+			year = (int)((date - leap - 1) / 365);
 			
-			float t_day = (date - leap) % 365;
+			float t_day = (date - leap - 1) % 365 + 1;
 			float month = 1;
 			int m_Count = 0;
 			while(t_day > 0){
@@ -582,9 +582,9 @@ public class DataManager : MonoBehaviour
 		
 		int year = date / 365;
 		int leap = year / 4;
-		year = (date-leap) / 365;
+		year = (date-leap-1) / 365;
 		
-		int day = (date -leap) % 365;
+		int day = (date -leap-1) % 365 + 1;
 		int month = 1;
 		int m_Count = 0;
 		while(day > 0){

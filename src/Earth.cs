@@ -544,8 +544,8 @@ public class Earth : MonoBehaviour {
 			string date = "";
 			int addDate = (int)(m_Date / 365);	// 누적 년도
 			int addLeapYear = (int)(addDate / 4);	// 이전 윤년 수
-			addDate = (m_Date - addLeapYear) / 365;	// 평년 포함 년도 값
-			int addCalcDate = (m_Date - addLeapYear) % 365;	// 12월 31일 지난 날짜 수
+			addDate = (m_Date - addLeapYear - 1) / 365;	// 평년 포함 년도 값
+			int addCalcDate = (m_Date - addLeapYear - 1) % 365 + 1;	// 12월 31일 지난 날짜 수
 			int month = 1;
 			// 달을 배열로 받아 일수를 구한 뒤 해당 달로 이동하기 위함
 			int i = 0;
@@ -600,8 +600,8 @@ public class Earth : MonoBehaviour {
 		{
 			int addDate = (int)(m_Date / 365);	// 누적 년도
 			int addLeapYear = (int)(addDate / 4);	// 이전 윤년 수
-			addDate = addDate - (int)(addLeapYear / 365);
-			int addCalcDate = (m_Date - addLeapYear) % 365;	// 12월 31일 지난 날짜 수
+			addDate = (m_Date - addLeapYear - 1) / 365;
+			int addCalcDate = (m_Date - addLeapYear - 1) % 365 + 1;	// 12월 31일 지난 날짜 수
 			
 			
 			int i = 0;
@@ -636,8 +636,8 @@ public class Earth : MonoBehaviour {
 		int month = 1;
 		int addDate = (int)(m_Date / 365);	// 누적 년도
 		int addLeapYear = (int)(addDate / 4);	// 이전 윤년 수
-		addDate = addDate - (int)(addLeapYear / 365);
-		int addCalcDate = (m_Date - addLeapYear) % 365;	// 12월 31일 지난 날짜 수
+		addDate = (m_Date - addLeapYear - 1) / 365;
+		int addCalcDate = (m_Date - addLeapYear - 1) % 365 + 1;	// 12월 31일 지난 날짜 수
 			
 			
 		int i = 0;

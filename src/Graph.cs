@@ -333,8 +333,8 @@ public class Graph : MonoBehaviour
 
         int tempYear = Date / 365;
         int tempLeap = tempYear / 4;
-        tempYear -= tempLeap / 365;
-        int tempMonth = (Date - tempLeap) % 365;
+        tempYear = (Date - tempLeap - 1) / 365;
+        int tempMonth = (Date - tempLeap - 1) % 365 + 1;
 
         int Month = 1, i = 0;
 

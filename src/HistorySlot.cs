@@ -33,9 +33,9 @@ public class HistorySlot : MonoBehaviour
         int y = date / 365;
         int leaf = y / 4;
 
-        y = (date - leaf) / 365;
+        y = (date - leaf - 1) / 365;
 
-        int tempMonth = (date - leaf) % 365;
+        int tempMonth = (date - leaf - 1) % 365 + 1;
 
         int Month = 1, i = 0;
 

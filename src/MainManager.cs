@@ -206,8 +206,8 @@ public class MainManager : MonoBehaviour
         string Date;
         int year = date / 365;
         int leap = year / 4;
-        year = (date - leap) / 365;
-        int dayYear = (date - leap) % 365;
+        year = (date - leap - 1) / 365;
+        int dayYear = (date - leap - 1) % 365 + 1;
 
         int month = 1;
         int i = 0;

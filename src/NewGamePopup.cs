@@ -47,9 +47,9 @@ public class NewGamePopup : MonoBehaviour
 
         int year = date / 365;
         int bad_year = year / 4;
-        year = (date - bad_year) / 365;
+        year = (date - bad_year - 1) / 365;
 
-        int tempDay = (date - bad_year) % 365;
+        int tempDay = (date - bad_year - 1) % 365 + 1;
         int month = 1;
         int idx = 0;
         //tempMonth만큼 월을 빼고 month를 추가한다.
