@@ -897,6 +897,7 @@ public class DataManager : MonoBehaviour
 		for (int i = 0; i < state.Length; i++) {
 			state[i] = values[i].ToString();
 		}
+		m_DamageData.Add(state);
 		SaveEarthGraphData();
 	}
 
@@ -1210,7 +1211,7 @@ public class DataManager : MonoBehaviour
 		if( list == null ){
 			list = m_DamageData;
 		}else{
-			for (int i=m_DamageData.Count-30<0?0:m_DamageData.Count; i<m_DamageData.Count; i++) {
+			for (int i=m_DamageData.Count-30<0?0:m_DamageData.Count-30; i<m_DamageData.Count; i++) {
 				list.Add(m_DamageData[i]);
 			}
 		}

@@ -231,7 +231,7 @@ public class Graph : MonoBehaviour
                 m_Desc[0].m_Desc.text = str;
                 m_Desc[0].m_Date.text = date;
             }
-            else if (i == list.Count - 1)
+            if (i == list.Count - 1)
             {
                 string date = getDate(int.Parse(((string[])list[i])[0]));
 
@@ -272,7 +272,7 @@ public class Graph : MonoBehaviour
                 m_Desc[0].m_Desc.text = string.Format("{0:0.00}B$", float.Parse(str));
                 m_Desc[0].m_Date.text = date;
             }
-            else if (i == list.Count - 1)
+            if (i == list.Count - 1)
             {
                 string date = getDate(int.Parse(((string[])list[i])[0]));
 

@@ -26,7 +26,7 @@ public class LogoManager : MonoBehaviour
 
             DataManager.instance.Setting();
 
-            m_Label.text = string.Format("Loading Count {0}", count);
+            m_Label.text = string.Format("Loading Count {0}", count++);
         }
     }
 }
