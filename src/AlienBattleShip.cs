@@ -72,7 +72,7 @@ public class AlienBattleShip : Enemy
 			m_SpaceFighter = null;
 		}
 		ServerManager.instance.AchieveDestroyBattleShip( (int)GameManager.instance.m_Earth.m_BattleShipDestroyCount );
-		GameManager.instance.isEvent( 23, GameManager.instance.m_Earth.m_BattleShipDestroyCount, 0f );
+		GameManager.instance.isEvent( Earth.BATTLESHIP_DESTROY, GameManager.instance.m_Earth.m_BattleShipDestroyCount, 0f );
 		CreateResearchIcon( 3 );
 		StartCoroutine( DestroyObject() );
 	}

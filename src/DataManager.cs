@@ -258,74 +258,74 @@ public class DataManager : MonoBehaviour
 			bool isPlay = false;
 
 			switch(this.condition_type % 1000){
-			case 1:
+			case Earth.POPULATION_UP:
 				if( this.condition_value <= value ){
 					isPlay = true;
 				}
 				break;
 
-			case 101:
-			case 102:
-			case 3:
-			case 5:
-			case 6:
+			case Earth.NON_DAMAGED_DAY:
+			case Earth.DAMAGED_DAY:
+			case Earth.MONEY_UP:
+			case Earth.TEMPERATURE:
+			case Earth.RESEARCH_TOTAL:
 				if( this.condition_value <= value ){
 					isPlay = true;
 				}
 				break;
 
-			case 2:
+			case Earth.POPULATION_DOWN:
 				if( this.condition_value >= value ){
 					isPlay = true;
 				}
 				break;
 
-			case 4:
+			case Earth.MONEY_DOWN:
 				if( this.condition_value >= value ){
 					isPlay = true;
 				}
 				break;
 
-			case 7:
+			case Earth.EVENT_DAY:
 				float tempCon = dateTofloat(this.condition_value);
 				if( tempCon == value ){
 					isPlay = true;
 				}
 				break;
 
-			case 8:
+			case Earth.ANNIVERSARY:
 				if( getDate(value) == this.condition_value ){
 					isPlay = true;
 				}
 				break;
 
-			case 11:
-			case 12:
-			case 13:
-			case 14:
-			case 21:
-			case 22:
-			case 23:
-			case 24:
-			case 25:
+			case Earth.METEOR_DAMAGE:
+			case Earth.UFO_DAMAGE:
+			case Earth.BATTLESHIP_DAMAGE:
+			case Earth.MONSTER_DAMAGE:
+			case Earth.METEOR_DESTROY:
+			case Earth.UFO_DESTROY:
+			case Earth.BATTLESHIP_DESTROY:
+			case Earth.MONSTER_DESTROY:
+			case Earth.SLIME_DESTROY:
 				if( this.condition_value == value ){
 					isPlay = true;
 				}
 				break;
 
-			case 201:
+			case Earth.UPGRADE_COUNT:
 				if( this.condition_value == value && this.condition_value2 <= value2 ){
 					isPlay = true;
 				}
 				break;
 
-			case 202:
+			case Earth.RESEARCH_COUNT:
 				if( this.condition_value == value && this.condition_value2 <= value2 ){
 					isPlay = true;
 				}
 				break;
 
-			case 301:
+			case Earth.DISASTER:
 				if( this.condition_value == value ){
 					isPlay = true;
 				}
@@ -557,7 +557,7 @@ public class DataManager : MonoBehaviour
 				m_DBManager.DeleteDB();
 			}
 
-			ChangeScene(1);
+			ChangeScene(Defines.MAIN_SCENE);
 		}catch(UnityException e){
 			Debug.Log("Unity Setting Error : "+e);
 			this.Setting();
@@ -643,7 +643,7 @@ public class DataManager : MonoBehaviour
 		if( Input.GetKeyDown(KeyCode.Escape))
 		{
 			if( m_isExitPopupOpen == false ){
-				if( Application.loadedLevel == 2 ){
+				if( Application.loadedLevel == Defines.GAME_SCENE ){
 					if( GameManager.instance.m_isPopup ){
 						GameManager.instance.m_GameButton[GameManager.instance.m_nPopupNo].OnClick();
 					}
@@ -1198,9 +1198,9 @@ public class DataManager : MonoBehaviour
 			m_EarthStatus[4] = "1000";
 			
 			if( instance.m_EarthStatus[0].Equals("737806")){
-				ChangeScene(3);
+				ChangeScene(Defines.INTRO_SCENE);
 			}else{
-				ChangeScene(2);
+				ChangeScene(Defines.GAME_SCENE);
 			}
 		}
 	}
@@ -1242,12 +1242,12 @@ public class DataManager : MonoBehaviour
 		}else{
 			if( this.m_EarthStatus[0].Equals("737806") ){
 				if(this.m_EventList[13].event_playdate.Equals(0)){
-					ChangeScene(3);
+					ChangeScene(Defines.INTRO_SCENE);
 				}else{
-					ChangeScene(2);
+					ChangeScene(Defines.GAME_SCENE);
 				}
 			}else{
-				ChangeScene(2);
+				ChangeScene(Defines.GAME_SCENE);
 			}
 		}
 	}
@@ -1358,21 +1358,21 @@ public class DataManager : MonoBehaviour
 	
 	public void SpeedSetting(){
 		m_isSpeedBooster = true;
-		if( Application.loadedLevel.Equals(1) ){
+		if( Application.loadedLevel.Equals(Defines.MAIN_SCENE) ){
 			MainManager.instance.m_SpeedButton.normalSprite = "icon_speed_4";
 		}
-		if( Application.loadedLevel.Equals(2) ){
+		if( Application.loadedLevel.Equals(Defines.GAME_SCENE) ){
 			GameManager.instance.onSpeedBooster();
 		}
 	}
 
 	public void AutoSetting(){
 		m_isAutoResearch = true;
-		if( Application.loadedLevel.Equals(1) ){
+		if( Application.loadedLevel.Equals(Defines.MAIN_SCENE) ){
 			MainManager.instance.m_AutoButtonLock.SetActive(false);
 			MainManager.instance.m_AutoButtonOn.SetActive(true);
 		}
-		if( Application.loadedLevel.Equals(2) ){
+		if( Application.loadedLevel.Equals(Defines.GAME_SCENE) ){
 			GameManager.instance.onAutoResearch();
 		}
 	}

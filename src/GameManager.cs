@@ -215,7 +215,7 @@ public class GameManager : MonoBehaviour
 			DataManager.instance.DeleteLastTargetData();
 		}
 
-        isEvent(7, m_Earth.m_Date);
+        isEvent(Earth.EVENT_DAY, m_Earth.m_Date);
 
 		m_Date_Title.text = DataManager.instance.m_GameDataList[m_Date_Title.text];
 		m_Temperature_Title.text = DataManager.instance.m_GameDataList[m_Temperature_Title.text];

@@ -22,6 +22,6 @@ public class Intro : MonoBehaviour
 
     public void StartGame()
     {
-        DataManager.instance.ChangeScene(2);
+        DataManager.instance.ChangeScene(Defines.GAME_SCENE);
     }
 }

@@ -106,7 +106,7 @@ public class MainManager : MonoBehaviour
 
         if (DataManager.instance.m_isSpeedBooster)
         {
-            if (Application.loadedLevel.Equals(1))
+            if (Application.loadedLevel.Equals(Defines.MAIN_SCENE))
             {
                     m_SpeedButton.normalSprite = "icon_speed_4";
             }
@@ -116,7 +116,7 @@ public class MainManager : MonoBehaviour
 
         if (DataManager.instance.m_isAutoResearch)
         {
-            if (Application.loadedLevel.Equals(1))
+            if (Application.loadedLevel.Equals(Defines.MAIN_SCENE))
             {
                 instance.m_AutoButtonLock.SetActive(false);
                 instance.m_AutoButtonOn.SetActive(true);
@@ -265,7 +265,7 @@ public class MainManager : MonoBehaviour
     {
         IgaworksUnityPluginAOS.Adbrix.firstTimeExperience("LeaderBoard");
 
-        if (Application.loadedLevel.Equals(2))
+        if (Application.loadedLevel.Equals(Defines.GAME_SCENE))
         {
             Social.ReportScore(GameManager.instance.m_Earth.PassDate(), "LEADERBOARD_ID_DAYS", success1=>{
                 if (success1)

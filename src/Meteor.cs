@@ -79,7 +79,7 @@ public class Meteor : Enemy
     public void ObjectDestroy()
     {
         ServerManager.instance.AchieveDestroyMeteorite((int)GameManager.instance.m_Earth.m_MeteorDestroyCount);
-        GameManager.instance.isEvent(21, GameManager.instance.m_Earth.m_MeteorDestroyCount);
+        GameManager.instance.isEvent(Earth.METEOR_DESTROY, GameManager.instance.m_Earth.m_MeteorDestroyCount);
         CreateResearchIcon(1);
 
         StartCoroutine(this.DestroyObject());

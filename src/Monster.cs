@@ -108,7 +108,7 @@ public class Monster : Enemy
     public void ObjectDestroy()
     {
         ServerManager.instance.AchieveDestroyMonster((int)GameManager.instance.m_Earth.m_MonsterDestroyCount);
-        GameManager.instance.isEvent(24, GameManager.instance.m_Earth.m_MonsterDestroyCount);
+        GameManager.instance.isEvent(Earth.MONSTER_DESTROY, GameManager.instance.m_Earth.m_MonsterDestroyCount);
         CreateResearchIcon(4);
 
         m_Gozilla.Play("godzilla_02_dead");

@@ -32,7 +32,7 @@ public class ResearchSlot : MonoBehaviour {
             setLabel();
             GameManager.instance.m_ResearchUI.setPreResearchSeccess();
 
-            GameManager.instance.isEvent(202, m_SlotNo + 1, m_ResearchInfo.Level);
+            GameManager.instance.isEvent(Earth.RESEARCH_COUNT, m_SlotNo + 1, m_ResearchInfo.Level);
             ServerManager.instance.AchieveResearch(1);
 
             if (GameManager.instance.m_TutoCount[3] < 1)

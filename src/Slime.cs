@@ -60,7 +60,7 @@ public class Slime : Enemy
     public void ObjectDestroy()
     {
         ServerManager.instance.AchieveDestroySlime((int)GameManager.instance.m_Earth.m_SlimeDestroyCount);
-        GameManager.instance.isEvent(25, GameManager.instance.m_Earth.m_SlimeDestroyCount);
+        GameManager.instance.isEvent(Earth.SLIME_DESTROY, GameManager.instance.m_Earth.m_SlimeDestroyCount);
         CreateResearchIcon(2);
 
         StartCoroutine(this.DestroyObject());

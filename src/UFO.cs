@@ -85,7 +85,7 @@ public class UFO : Enemy
             m_SpaceFighter = null;
         }
         ServerManager.instance.AchieveDestroyUFO((int)GameManager.instance.m_Earth.m_UFODestroyCount);
-        GameManager.instance.isEvent(22, GameManager.instance.m_Earth.m_UFODestroyCount);
+        GameManager.instance.isEvent(Earth.UFO_DESTROY, GameManager.instance.m_Earth.m_UFODestroyCount);
         CreateResearchIcon(2);
 
         StartCoroutine(this.DestroyObject());

@@ -70,7 +70,7 @@ public class Upgrade_Slot : MonoBehaviour {
                 temp.transform.localPosition = Vector3.zero;
                 temp.transform.localScale = Vector3.one;
 
-                GameManager.instance.isEvent(201, m_SlotNo + 1, m_UpgradeInfo.Level);
+                GameManager.instance.isEvent(Earth.UPGRADE_COUNT, m_SlotNo + 1, m_UpgradeInfo.Level);
 
                 // 해당 종류의 무기 개발 횟수 서버 저장
                 ServerManager.instance.AchieveUpgrade(1);
