@@ -354,7 +354,7 @@ public class DataManager : MonoBehaviour
 			int year = t_date / 10000;
 			int month = t_date % 10000 / 100;
 			int day = t_date % 100;
-			int leapYear = (int)(year / 4);
+			int leapYear = year / 4;
 			float result = year * 365 + day + leapYear ;
 			for(int i=0; i<month-1; i++){
 				result += m_Days[i];
@@ -578,8 +578,6 @@ public class DataManager : MonoBehaviour
 	}
 	
 	public string getDate(int date){
-		string result;
-		
 		int year = date / 365;
 		int leap = year / 4;
 		year = (date-leap-1) / 365;
@@ -602,8 +600,7 @@ public class DataManager : MonoBehaviour
 			m_Count++;
 		}
 		
-		result = string.Format("{0:0000}.{1:00}.{2:00}",year,month,day);
-		return result;
+		return string.Format("{0:0000}.{1:00}.{2:00}",year,month,day);
 	}
 
 	public void setLanguage(string language){
@@ -1140,13 +1137,12 @@ public class DataManager : MonoBehaviour
 	}
 	
 	void LoadGameData(){
-		string GameData;
 		//Get Json Data
 		string filePath = Application.streamingAssetsPath + "/JsonData/ACT_GAMEDATA_TB"+m_LastLanguage + ".Json";
 		WWW reader = new WWW(filePath);
 		while (!reader.isDone) {}
 		
-		GameData = reader.text;
+		string GameData = reader.text;
 		
 		Debug.Log("Unity DataLoad GameData "+GameData);
 		JSONNode jsonTable = JSON.Parse(GameData);

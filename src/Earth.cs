@@ -276,7 +276,7 @@ public class Earth : MonoBehaviour {
 		transform.localEulerAngles = cachedEulerAngles;
 		
 		// 인구수에 따른 지구의 색상 변화
-		float earthColor = (float)(m_Population/MILLION) / 5000f;
+		float earthColor = m_Population/MILLION / 5000f;
 		GetComponent<Renderer>().materials[0].color = new Color(1f, earthColor, earthColor, 1);
 		if(earthColor <= 0)
 		{
@@ -427,7 +427,7 @@ public class Earth : MonoBehaviour {
 		GameManager.instance.m_Population.text = setComma(m_Population.ToString());
 		GameManager.instance.m_ResearchPoint.text = m_ResearchPoint.ToString();
 		
-		GameManager.instance.m_ResearchPointBox.SetActive(m_ResearchPoint>0?true:false);
+		GameManager.instance.m_ResearchPointBox.SetActive(m_ResearchPoint>0);
 	}
 	
 	public void setEventData()
@@ -542,8 +542,8 @@ public class Earth : MonoBehaviour {
 		if(m_LastDate != m_Date)
 		{
 			string date = "";
-			int addDate = (int)(m_Date / 365);	// 누적 년도
-			int addLeapYear = (int)(addDate / 4);	// 이전 윤년 수
+			int addDate = m_Date / 365;	// 누적 년도
+			int addLeapYear = addDate / 4;	// 이전 윤년 수
 			addDate = (m_Date - addLeapYear - 1) / 365;	// 평년 포함 년도 값
 			int addCalcDate = (m_Date - addLeapYear - 1) % 365 + 1;	// 12월 31일 지난 날짜 수
 			int month = 1;
@@ -579,16 +579,16 @@ public class Earth : MonoBehaviour {
 	
 	public int getNowYear()
 	{
-		int addDate = (int)(m_Date / 365);	// 누적 년도
-		int addLeapYear = (int)(addDate / 4);	// 이전 윤년 수
+		int addDate = m_Date / 365;	// 누적 년도
+		int addLeapYear = addDate / 4;	// 이전 윤년 수
 		addDate = (m_Date - addLeapYear) / 365;	// 평년 포함 년도 값
 		return addDate;
 	}
 	
 	public int getYear(int date)
 	{
-		int addDate = (int)(date / 365);	// 누적 년도
-		int addLeapYear = (int)(addDate / 4);	// 이전 윤년 수
+		int addDate = date / 365;	// 누적 년도
+		int addLeapYear = addDate / 4;	// 이전 윤년 수
 		addDate = (date - addLeapYear) / 365;	// 평년 포함 년도 값
 		return addDate;
 	}
@@ -598,8 +598,8 @@ public class Earth : MonoBehaviour {
 		int month = 1;
 		if(m_LastDate != m_Date)
 		{
-			int addDate = (int)(m_Date / 365);	// 누적 년도
-			int addLeapYear = (int)(addDate / 4);	// 이전 윤년 수
+			int addDate = m_Date / 365;	// 누적 년도
+			int addLeapYear = addDate / 4;	// 이전 윤년 수
 			addDate = (m_Date - addLeapYear - 1) / 365;
 			int addCalcDate = (m_Date - addLeapYear - 1) % 365 + 1;	// 12월 31일 지난 날짜 수
 			
@@ -634,8 +634,8 @@ public class Earth : MonoBehaviour {
 	public int getDay()
 	{
 		int month = 1;
-		int addDate = (int)(m_Date / 365);	// 누적 년도
-		int addLeapYear = (int)(addDate / 4);	// 이전 윤년 수
+		int addDate = m_Date / 365;	// 누적 년도
+		int addLeapYear = addDate / 4;	// 이전 윤년 수
 		addDate = (m_Date - addLeapYear - 1) / 365;
 		int addCalcDate = (m_Date - addLeapYear - 1) % 365 + 1;	// 12월 31일 지난 날짜 수
 			
@@ -913,7 +913,7 @@ public class Earth : MonoBehaviour {
 	{
 		m_ResearchPoint += point;
 		GameManager.instance.m_ResearchPoint.text = m_ResearchPoint.ToString();
-		GameManager.instance.m_ResearchPointBox.SetActive(m_ResearchPoint>0?true:false);
+		GameManager.instance.m_ResearchPointBox.SetActive(m_ResearchPoint>0);
 	}
 	
 	public float getDayIncrease()
@@ -990,7 +990,7 @@ public class Earth : MonoBehaviour {
 		m_ResearchPoint -= use;
 		m_UsedResearchPoint += use;
 		GameManager.instance.m_ResearchPoint.text = m_ResearchPoint.ToString();
-		GameManager.instance.m_ResearchPointBox.SetActive(m_ResearchPoint>0?true:false);
+		GameManager.instance.m_ResearchPointBox.SetActive(m_ResearchPoint>0);
 		SaveEarthStatus();
 	}
 

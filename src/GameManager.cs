@@ -815,7 +815,7 @@ public class GameManager : MonoBehaviour
                     {
                         if( success2 )
                         {
-                            Social.ReportScore((long)m_Earth.m_MaximumPopulation, "LEADERBOARD_ID_MAX_POPULATION", (bool success3) =>
+                            Social.ReportScore(m_Earth.m_MaximumPopulation, "LEADERBOARD_ID_MAX_POPULATION", (bool success3) =>
                             {
                                 if (success3)
                                 {
@@ -1061,7 +1061,7 @@ public class GameManager : MonoBehaviour
                 {
                     if (success2)
                     {
-                        Social.ReportScore((long)instance.m_Earth.m_MaximumPopulation, "LEADERBOARD_ID_MAX_POPULATION", (bool success3) =>
+                        Social.ReportScore(instance.m_Earth.m_MaximumPopulation, "LEADERBOARD_ID_MAX_POPULATION", (bool success3) =>
                         {
                             if (success3)
                             {

@@ -329,8 +329,6 @@ public class Graph : MonoBehaviour
 
     public string getDate(int Date)
     {
-        string tempDate;
-
         int tempYear = Date / 365;
         int tempLeap = tempYear / 4;
         tempYear = (Date - tempLeap - 1) / 365;
@@ -358,9 +356,7 @@ public class Graph : MonoBehaviour
         }
 
         //                             Y,    M,     D
-        tempDate = tempYear + "." + Month + "." + tempMonth;
-
-        return tempDate;
+        return tempYear + "." + Month + "." + tempMonth;
     }
 
     public void resetPoint()

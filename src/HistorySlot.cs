@@ -28,8 +28,6 @@ public class HistorySlot : MonoBehaviour
 
     public string getDate(int date)
     {
-        string tempDate;
-
         int y = date / 365;
         int leaf = y / 4;
 
@@ -59,9 +57,7 @@ public class HistorySlot : MonoBehaviour
         }
 
         //                                   Y, M, D
-        tempDate = string.Format("{0:0000}.{1:00}.{2:00}", y, Month, tempMonth);
-
-        return tempDate;
+        return string.Format("{0:0000}.{1:00}.{2:00}", y, Month, tempMonth);
 
     }
 }

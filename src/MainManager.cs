@@ -203,7 +203,6 @@ public class MainManager : MonoBehaviour
 
     public string getDate(int date)
     {
-        string Date;
         int year = date / 365;
         int leap = year / 4;
         year = (date - leap - 1) / 365;
@@ -235,8 +234,7 @@ public class MainManager : MonoBehaviour
             i++;
         }
 
-        Date = string.Format("{0:0000}.{1:00}.{2:00}", year, month, dayYear);
-        return Date;
+        return string.Format("{0:0000}.{1:00}.{2:00}", year, month, dayYear);
     }
 
     void Update()

@@ -43,8 +43,6 @@ public class NewGamePopup : MonoBehaviour
 
     public string getDate(int date)
     {
-        string tempDate;
-
         int year = date / 365;
         int bad_year = year / 4;
         year = (date - bad_year - 1) / 365;
@@ -71,7 +69,6 @@ public class NewGamePopup : MonoBehaviour
             idx++;
         }
 
-        tempDate = year + "." + month + "." + tempDay;
-        return tempDate;
+        return year + "." + month + "." + tempDay;
     }
 }

@@ -31,7 +31,7 @@ public class News : MonoBehaviour
     public void setNews(string desc)
     {
         m_lbNews.text = desc;
-        m_Collider.size = new Vector3((float)m_lbNews.width, (float)m_lbNews.height, 1.0f);
-        m_Collider.center = new Vector3((float)(m_lbNews.width/2), 0.0f, 0.0f);
+        m_Collider.size = new Vector3(m_lbNews.width, m_lbNews.height, 1.0f);
+        m_Collider.center = new Vector3(m_lbNews.width/2, 0.0f, 0.0f);
     }
 }

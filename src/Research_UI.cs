@@ -65,8 +65,7 @@ public class Research_UI : MonoBehaviour {
 	/// -70) = (175, -70), so even rows shift half a gap right to stagger the grid.
 	/// </summary>
 	public Vector3 getPosition(int x, int y){
-		Vector3 pos;
-		pos = new Vector3();
+		Vector3 pos = new Vector3();
 		//x랑 y가 index임
 		pos.x = (y - 1) * GAP;
 		pos.y = (x - 1) * -GAP;

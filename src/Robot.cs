@@ -122,10 +122,7 @@ public class Robot : MonoBehaviour
 
 	public float culcDamage()
 	{
-		float Damage = 0;
-              Damage =  5 * GameManager.instance.getUpgradeLevel("ATK_ROBOT") * ( 1f + GameManager.instance.getResearchLevel("ALIEN") * 0.1f + GameManager.instance.getResearchLevel("SPACEIRON") * 0.1f + GameManager.instance.getResearchLevel("SPACETECH") * 0.1f );
-
-		return Damage;
+		return 5 * GameManager.instance.getUpgradeLevel("ATK_ROBOT") * ( 1f + GameManager.instance.getResearchLevel("ALIEN") * 0.1f + GameManager.instance.getResearchLevel("SPACEIRON") * 0.1f + GameManager.instance.getResearchLevel("SPACETECH") * 0.1f );
 	}
 	private IEnumerator DestroyObject()
 	{

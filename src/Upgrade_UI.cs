@@ -66,7 +66,7 @@ public class Upgrade_UI : MonoBehaviour {
 
     public void addSlot(DataManager.Upgrade upgrade, int slot)
     {
-        GameObject tObj = (GameObject)Object.Instantiate(Resources.Load("UpgradeSlot")) as GameObject;
+        GameObject tObj = Object.Instantiate(Resources.Load("UpgradeSlot")) as GameObject;
         tObj.transform.parent = m_Grid;
         // The list index is passed as the slot number in both Start and setPreUpgradeSuccess, so
         // each upgrade gets the same number either way.
@@ -78,8 +78,7 @@ public class Upgrade_UI : MonoBehaviour {
 
     public Vector3 getPosition(int x,int y)
     {
-        Vector3 pos;
-        pos = new Vector3();
+        Vector3 pos = new Vector3();
         // x is the row and y the column, both counted from 1; for example, x=2, y=3 gives (140 +
         // 35, -70) = (175, -70).
         pos.x = (y-1) * GAP;
@@ -148,7 +147,7 @@ public class Upgrade_UI : MonoBehaviour {
         {
             if (m_UpgradeSlotList[i].m_UpgradeInfo.Upgrade_Name.Equals("ATK_MISSILE"))
             {
-                return m_UpgradeSlotList[i].transform; ;
+                return m_UpgradeSlotList[i].transform;
             }
         }
         // Null until the missile slot has been added.
