@@ -79,7 +79,7 @@ public class AutoResearch : MonoBehaviour
 
     public Transform lowDistanceResearchPoint()
     {
-        int _ResearchList = 0;
+        int _lowIndex = 0;
         float _lowdistance = 100;
 
         for ( int i = 0; i < GameManager.instance.m_ResearchList.Count; i++ )
@@ -87,11 +87,11 @@ public class AutoResearch : MonoBehaviour
             float distance = Vector3.Distance( transform.position, GameManager.instance.m_ResearchList[i].transform.position );
             if ( _lowdistance > distance )
             {
-                _ResearchList = i;
+                _lowIndex = i;
                 _lowdistance = distance;
             }
         }
-        return GameManager.instance.m_ResearchList[_ResearchList].transform;
+        return GameManager.instance.m_ResearchList[_lowIndex].transform;
     }
 
 

@@ -771,10 +771,10 @@ public class DBManager : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Despite its name, this returns true whenever the table holds at least one row, and false
-	/// when it is empty or the file is missing.
+	/// Returns true whenever the table holds at least one row, and false when it is empty or the
+	/// file is missing.
 	/// </summary>
-	public bool getColumnFind(string dbName, string strTableName)
+	public bool isExistRow(string dbName, string strTableName)
 	{
 		dbAccess db = GetComponent<dbAccess>();
 		

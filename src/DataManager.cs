@@ -39,7 +39,7 @@ public class DataManager : MonoBehaviour
 	public List<Damaged> m_DamageList = new List<Damaged>();
 	public Dictionary<string, Dictionary<string, object>> m_BuyList = new Dictionary<string, Dictionary<string, object>>();
 	public Dictionary<string, int> m_UpgradeMaxLevel = new Dictionary<string, int>();
-	private ArrayList m_DamageData = new ArrayList();
+	private ArrayList m_GraphData = new ArrayList();
 
 	private int[] m_Days = {31, 28, 31, 30, 31, 30, 31, 31, 30, 31, 30, 31};
 
@@ -369,20 +369,20 @@ public class DataManager : MonoBehaviour
 			
 			float t_day = (date - leap - 1) % 365 + 1;
 			float month = 1;
-			int m_Count = 0;
+			int idx = 0;
 			while(t_day > 0){
 				if(year % 4 == 0){
 					m_Days[1] = 29;
 				}else{
 					m_Days[1] = 28;
 				}
-				if(t_day - m_Days[m_Count] > 0){
-					t_day -= m_Days[m_Count];
+				if(t_day - m_Days[idx] > 0){
+					t_day -= m_Days[idx];
 					month += 1;
 				}else{
 					break;
 				}
-				m_Count++;
+				idx++;
 			}
 			float result = month * 100 + t_day;
 			return result;
@@ -584,20 +584,20 @@ public class DataManager : MonoBehaviour
 		
 		int day = (date -leap-1) % 365 + 1;
 		int month = 1;
-		int m_Count = 0;
+		int idx = 0;
 		while(day > 0){
 			if(year % 4 == 0){
 				m_Days[1] = 29;
 			}else{
 				m_Days[1] = 28;
 			}
-			if(day - m_Days[m_Count] > 0){
-				day -= m_Days[m_Count];
+			if(day - m_Days[idx] > 0){
+				day -= m_Days[idx];
 				month += 1;
 			}else{
 				break;
 			}
-			m_Count++;
+			idx++;
 		}
 		
 		return string.Format("{0:0000}.{1:00}.{2:00}",year,month,day);
@@ -619,7 +619,7 @@ public class DataManager : MonoBehaviour
 		this.m_ResearchList.Clear();
 		this.m_LastTargetList.Clear();
 		this.m_EventList.Clear();
-		this.m_DamageData.Clear();
+		this.m_GraphData.Clear();
 		this.m_DamageList.Clear();
 		if(m_isDBLoad){
 			m_DBManager.isExistDamageTable();
@@ -894,7 +894,7 @@ public class DataManager : MonoBehaviour
 		for (int i = 0; i < state.Length; i++) {
 			state[i] = values[i].ToString();
 		}
-		m_DamageData.Add(state);
+		m_GraphData.Add(state);
 		SaveEarthGraphData();
 	}
 
@@ -905,12 +905,12 @@ public class DataManager : MonoBehaviour
 
 	public void SaveEarthGraphData()
 	{
-		m_DamageData.Sort(new compareDate());
-		if(m_DamageData.Count > 30){
-			m_DamageData.RemoveRange(30,m_DamageData.Count - 30);
+		m_GraphData.Sort(new compareDate());
+		if(m_GraphData.Count > 30){
+			m_GraphData.RemoveRange(30,m_GraphData.Count - 30);
 		}
 		PlayerPrefs.SetString("ACT_EARTH_GRAPH_TB", getEarthGraphJson());
-		m_DamageData.Clear();
+		m_GraphData.Clear();
 	}
 
 	public void StackGraphData(params object[] values){
@@ -918,10 +918,10 @@ public class DataManager : MonoBehaviour
 		for (int i = 0; i < state.Length; i++) {
 			state[i] = values[i].ToString();
 		}
-		m_DamageData.Add(state);
-		if(m_DamageData.Count > 30){
-			m_DamageData.Sort(new compareDate());
-			m_DamageData.RemoveRange(30,m_DamageData.Count - 30);
+		m_GraphData.Add(state);
+		if(m_GraphData.Count > 30){
+			m_GraphData.Sort(new compareDate());
+			m_GraphData.RemoveRange(30,m_GraphData.Count - 30);
 		}
 	}
 	
@@ -1202,13 +1202,13 @@ public class DataManager : MonoBehaviour
 	}
 
 	public ArrayList getGraphData(){
-		int count = m_DamageData.Count;
+		int count = m_GraphData.Count;
 		ArrayList list = m_DBManager.getGraphData(30-count);
 		if( list == null ){
-			list = m_DamageData;
+			list = m_GraphData;
 		}else{
-			for (int i=m_DamageData.Count-30<0?0:m_DamageData.Count-30; i<m_DamageData.Count; i++) {
-				list.Add(m_DamageData[i]);
+			for (int i=m_GraphData.Count-30<0?0:m_GraphData.Count-30; i<m_GraphData.Count; i++) {
+				list.Add(m_GraphData[i]);
 			}
 		}
 
@@ -1464,10 +1464,10 @@ public class DataManager : MonoBehaviour
 		while (!reader.isDone) {}
 		
 		JSONNode mainjsonTable = JSON.Parse("[]");
-		for (int i=0; i<this.m_DamageData.Count; i++) {
+		for (int i=0; i<this.m_GraphData.Count; i++) {
 			JSONNode jsonTable = JSON.Parse(reader.text);
 			for (int j = 0; j < jsonTable.Count; j++) {
-				jsonTable[j].Value = ((string[])this.m_DamageData[i])[j];
+				jsonTable[j].Value = ((string[])this.m_GraphData[i])[j];
 			}
 			mainjsonTable.Add(jsonTable);
 		}

@@ -443,7 +443,7 @@ public class Earth : MonoBehaviour {
 		m_DamageChainDate = float.Parse(DataManager.instance.m_EventData[8]);
 		m_NonDamageChainDate = float.Parse(DataManager.instance.m_EventData[9]);
 		m_PopulationPercent = float.Parse(DataManager.instance.m_EventData[10]);
-		m_MoneyPercent = float.Parse(DataManager.instance.m_EventData[Earth.METEOR_DAMAGE]);
+		m_MoneyPercent = float.Parse(DataManager.instance.m_EventData[11]);
 	}
 	
 	public void addDate()
@@ -542,16 +542,16 @@ public class Earth : MonoBehaviour {
 		if(m_LastDate != m_Date)
 		{
 			string date = "";
-			int addDate = m_Date / 365;	// 누적 년도
-			int addLeapYear = addDate / 4;	// 이전 윤년 수
-			addDate = (m_Date - addLeapYear - 1) / 365;	// 평년 포함 년도 값
+			int addYear = m_Date / 365;	// 누적 년도
+			int addLeapYear = addYear / 4;	// 이전 윤년 수
+			addYear = (m_Date - addLeapYear - 1) / 365;	// 평년 포함 년도 값
 			int addCalcDate = (m_Date - addLeapYear - 1) % 365 + 1;	// 12월 31일 지난 날짜 수
 			int month = 1;
 			// 달을 배열로 받아 일수를 구한 뒤 해당 달로 이동하기 위함
 			int i = 0;
 			while(addCalcDate > 0)
 			{
-				if(addDate % 4 == 0)
+				if(addYear % 4 == 0)
 				{
 					m_Days[1] = 29;
 				}
@@ -571,7 +571,7 @@ public class Earth : MonoBehaviour {
 				i++;
 			}
 			// 문자열로 만들기
-			date = addDate + "." + month + "." + addCalcDate;
+			date = addYear + "." + month + "." + addCalcDate;
 			m_stLastDate = date;
 		}
 		return m_stLastDate;
@@ -579,18 +579,18 @@ public class Earth : MonoBehaviour {
 	
 	public int getNowYear()
 	{
-		int addDate = m_Date / 365;	// 누적 년도
-		int addLeapYear = addDate / 4;	// 이전 윤년 수
-		addDate = (m_Date - addLeapYear) / 365;	// 평년 포함 년도 값
-		return addDate;
+		int addYear = m_Date / 365;	// 누적 년도
+		int addLeapYear = addYear / 4;	// 이전 윤년 수
+		addYear = (m_Date - addLeapYear) / 365;	// 평년 포함 년도 값
+		return addYear;
 	}
 	
 	public int getYear(int date)
 	{
-		int addDate = date / 365;	// 누적 년도
-		int addLeapYear = addDate / 4;	// 이전 윤년 수
-		addDate = (date - addLeapYear) / 365;	// 평년 포함 년도 값
-		return addDate;
+		int addYear = date / 365;	// 누적 년도
+		int addLeapYear = addYear / 4;	// 이전 윤년 수
+		addYear = (date - addLeapYear) / 365;	// 평년 포함 년도 값
+		return addYear;
 	}
 	
 	public int getMonth(int date)
@@ -598,16 +598,16 @@ public class Earth : MonoBehaviour {
 		int month = 1;
 		if(m_LastDate != m_Date)
 		{
-			int addDate = m_Date / 365;	// 누적 년도
-			int addLeapYear = addDate / 4;	// 이전 윤년 수
-			addDate = (m_Date - addLeapYear - 1) / 365;
+			int addYear = m_Date / 365;	// 누적 년도
+			int addLeapYear = addYear / 4;	// 이전 윤년 수
+			addYear = (m_Date - addLeapYear - 1) / 365;
 			int addCalcDate = (m_Date - addLeapYear - 1) % 365 + 1;	// 12월 31일 지난 날짜 수
 			
 			
 			int i = 0;
 			while(addCalcDate > 0)
 			{
-				if(addDate % 4 == 0)
+				if(addYear % 4 == 0)
 				{
 					m_Days[1] = 29;
 				}
@@ -634,16 +634,16 @@ public class Earth : MonoBehaviour {
 	public int getDay()
 	{
 		int month = 1;
-		int addDate = m_Date / 365;	// 누적 년도
-		int addLeapYear = addDate / 4;	// 이전 윤년 수
-		addDate = (m_Date - addLeapYear - 1) / 365;
+		int addYear = m_Date / 365;	// 누적 년도
+		int addLeapYear = addYear / 4;	// 이전 윤년 수
+		addYear = (m_Date - addLeapYear - 1) / 365;
 		int addCalcDate = (m_Date - addLeapYear - 1) % 365 + 1;	// 12월 31일 지난 날짜 수
 			
 			
 		int i = 0;
 		while(addCalcDate > 0)
 		{
-			if(addDate % 4 == 0)
+			if(addYear % 4 == 0)
 			{
 				m_Days[1] = 29;
 			}

@@ -797,7 +797,7 @@ public class GameManager : MonoBehaviour
 	{
 		Pause( true );
 
-        string achieveID = (DataManager.instance.m_isHardMode ? 
+        string leaderboardID = (DataManager.instance.m_isHardMode ? 
         "LEADERBOARD_ID_HARD_SURVIVAL" :
         "LEADERBOARD_ID_SURVIVAL");
 
@@ -807,7 +807,7 @@ public class GameManager : MonoBehaviour
 
         if (DataManager.instance.m_NickName.Length > 0)
         {
-            Social.ReportScore(lastDate, achieveID, (bool success) =>
+            Social.ReportScore(lastDate, leaderboardID, (bool success) =>
             {
                 if (success)
                 {	

@@ -332,20 +332,20 @@ public class Graph : MonoBehaviour
         int tempYear = Date / 365;
         int tempLeap = tempYear / 4;
         tempYear = (Date - tempLeap - 1) / 365;
-        int tempMonth = (Date - tempLeap - 1) % 365 + 1;
+        int tempDay = (Date - tempLeap - 1) % 365 + 1;
 
         int Month = 1, i = 0;
 
-        while (tempMonth > 0)
+        while (tempDay > 0)
         {
             if (tempYear % 4 == 0)
                 m_Days[1] = 29;
             else
                 m_Days[1] = 28;
 
-            if (tempMonth - m_Days[i] > 0)
+            if (tempDay - m_Days[i] > 0)
             {
-                tempMonth -= m_Days[i];
+                tempDay -= m_Days[i];
                 Month++;
             }
             else
@@ -356,7 +356,7 @@ public class Graph : MonoBehaviour
         }
 
         //                             Y,    M,     D
-        return tempYear + "." + Month + "." + tempMonth;
+        return tempYear + "." + Month + "." + tempDay;
     }
 
     public void resetPoint()

@@ -29,24 +29,24 @@ public class HistorySlot : MonoBehaviour
     public string getDate(int date)
     {
         int y = date / 365;
-        int leaf = y / 4;
+        int leap = y / 4;
 
-        y = (date - leaf - 1) / 365;
+        y = (date - leap - 1) / 365;
 
-        int tempMonth = (date - leaf - 1) % 365 + 1;
+        int tempDay = (date - leap - 1) % 365 + 1;
 
         int Month = 1, i = 0;
 
-        while (tempMonth > 0)
+        while (tempDay > 0)
         {
             if (y % 4 == 0)
                 m_Days[1] = 29;
             else
                 m_Days[1] = 28;
 
-            if (tempMonth - m_Days[i] > 0)
+            if (tempDay - m_Days[i] > 0)
             {
-                tempMonth -= m_Days[i];
+                tempDay -= m_Days[i];
                 Month++;
             }
             else
@@ -57,7 +57,7 @@ public class HistorySlot : MonoBehaviour
         }
 
         //                                   Y, M, D
-        return string.Format("{0:0000}.{1:00}.{2:00}", y, Month, tempMonth);
+        return string.Format("{0:0000}.{1:00}.{2:00}", y, Month, tempDay);
 
     }
 }

@@ -44,10 +44,10 @@ public class NewGamePopup : MonoBehaviour
     public string getDate(int date)
     {
         int year = date / 365;
-        int bad_year = year / 4;
-        year = (date - bad_year - 1) / 365;
+        int leap = year / 4;
+        year = (date - leap - 1) / 365;
 
-        int tempDay = (date - bad_year - 1) % 365 + 1;
+        int tempDay = (date - leap - 1) % 365 + 1;
         int month = 1;
         int idx = 0;
         //tempMonth만큼 월을 빼고 month를 추가한다.

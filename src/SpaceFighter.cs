@@ -108,8 +108,8 @@ public class SpaceFighter : MonoBehaviour
 
 	private void TargetToRot()
 	{
-		float m_Angle = 180;
-		float dt = m_Angle * Time.deltaTime * GameManager.instance.m_SpeedTrigger;
+		float angle = 180;
+		float dt = angle * Time.deltaTime * GameManager.instance.m_SpeedTrigger;
 		Vector3 dir =  m_Target.position - transform.position;
 		dir.Normalize();
 		 float c = Mathf.Acos(Vector3.Dot(dir, transform.forward)) * Mathf.Rad2Deg;
@@ -150,9 +150,9 @@ public class SpaceFighter : MonoBehaviour
 			transform.parent = other.transform.GetChild(0);
 			other.GetComponent< Enemy >().m_SpaceFighter = transform;
 
-			Vector3 m_Pos = m_Model.localPosition;
-			m_Pos.y = 2;
-			m_Model.localPosition = m_Pos;
+			Vector3 pos = m_Model.localPosition;
+			pos.y = 2;
+			m_Model.localPosition = pos;
 
 			transform.localPosition = Vector3.zero;
 			m_isAttack = true;
@@ -183,9 +183,9 @@ public class SpaceFighter : MonoBehaviour
 		transform.parent = GameManager.instance.m_Root;
 		GameManager.instance.m_LuanchSpaceFighterList.Remove( this );
 		yield return new WaitForSeconds( 0.7f );
-		Vector3 m_Pos = m_Model.localPosition;
-		m_Pos.y = 0;
-		m_Model.localPosition = m_Pos;
+		Vector3 pos = m_Model.localPosition;
+		pos.y = 0;
+		m_Model.localPosition = pos;
 		OPManager.Release< SpaceFighter> ( gameObject );
 	}
 }
