@@ -902,7 +902,7 @@ public class GameManager : MonoBehaviour
             alpha.style      = UITweener.Style.PingPong;
             scale.eventReceiver = this.gameObject;
             scale.callWhenFinished = "onBlinkEnd";
-            for (int i = 0; i < m_EnemyList.Count; i++)
+            for (int i = m_EnemyList.Count - 1; i >= 0; i--)
             {
                 float maxHp = m_EnemyList[i].GetComponent<Enemy>().MaxHp;
                 m_EnemyList[i].SendMessage("Attacked", maxHp);

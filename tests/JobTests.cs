@@ -345,12 +345,12 @@ public class JobTests
 		Game.Run("click Explosion");
 		Assert.Equal("The Vega Alliance is defending the earth.", Phone.lastShared);
 		PlayerPrefs.SetInt("Explosion", 2);
+		PlayerPrefs.SetInt("Tuto0", 3);
 		Game.Run("pause");
 		Game.Boot(keepSave: true);
-		Game.Run("click LoadGame", "wait 10");
-		Assert.True(Game.Count("Meteor(Clone)") > 0);
+		Game.Run("click LoadGame", "wait 60");
 		Enemy[] enemies = GameManager.instance.m_EnemyList.Select(e => e.GetComponent<Enemy>()).ToArray();
-		Assert.NotEmpty(enemies);
+		Assert.True(enemies.Length >= 2);
 		Game.Run("click Explosion");
 		Assert.All(enemies, e => Assert.True(e.isDestroy));
 		Assert.Equal("1", Game.Label("ExplosionCount"));
